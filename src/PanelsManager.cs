@@ -100,6 +100,7 @@ public class PanelsManager : MonoBehaviour {
 	}
 	
 	public void settingsPanelState() {
+		settingsPanel.SetActive(true);
 	}
 	
 }

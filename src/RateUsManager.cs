@@ -27,6 +27,7 @@ public class RateUsManager : MonoBehaviour {
         ratePopUp = new MobileNativeRateUs (I18n.RatePanel_PopupTitle, I18n.RatePanel_PopupText, I18n.RatePanel_PopupYes, I18n.RatePanel_PopupLater, I18n.RatePanel_PopupNo);
         ratePopUp.SetAppleId (IOSNativeSettings.Instance.AppleId);
         ratePopUp.SetAndroidAppUrl (Config.googlePlayAPPURL);
+        ratePopUp.OnComplete += OnRatePopUpClose;
         panelThanks.SetActive(false);
         panelRating.SetActive(true);
         starHovered(-1);
