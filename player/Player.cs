@@ -262,32 +262,41 @@ public class Player
     }
 
     /// <summary>
-    /// Runs one typed command and returns what it prints.
+    /// Runs one typed command and returns what it prints. An exception is logged as an error, as
+    /// the engine does, and the player goes on.
     /// </summary>
     public string command(string line)
     {
         string[] words = line.Trim().Split(' ', 2);
         string arg = words.Length > 1 ? words[1].Trim() : "";
-        switch (words[0])
+        try
         {
-            case "":
-                return "";
-            case "show":
-                return show();
-            case "click":
-            case "hover":
-                return pointer(arg, words[0] == "click");
-            case "wait":
-                float seconds;
-                if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) break;
-                for (int i = 0; i < Math.Round(seconds / step); i++) EngineLoop.frame(step);
-                return "";
-            case "answer":
-                MNDialogResult result;
-                if (MNPopup.current == null) return "no popup is open\n";
-                if (!Enum.TryParse(arg, true, out result)) break;
-                MNPopup.current.answer(result);
-                return "";
+            switch (words[0])
+            {
+                case "":
+                    return "";
+                case "show":
+                    return show();
+                case "click":
+                case "hover":
+                    return pointer(arg, words[0] == "click");
+                case "wait":
+                    float seconds;
+                    if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) break;
+                    for (int i = 0; i < Math.Round(seconds / step); i++) EngineLoop.frame(step);
+                    return "";
+                case "answer":
+                    MNDialogResult result;
+                    if (MNPopup.current == null) return "no popup is open\n";
+                    if (!Enum.TryParse(arg, true, out result)) break;
+                    MNPopup.current.answer(result);
+                    return "";
+            }
+        }
+        catch (Exception e)
+        {
+            Debug.LogError(e.ToString());
+            return "";
         }
         return "unknown command: " + line + "\n";
     }
@@ -302,21 +311,13 @@ public class Player
         if (target == null || !EngineLoop.path(target).StartsWith("Scene/Canvas/")) return "no object " + name + " on screen\n";
         if (covered(target)) return name + " is covered\n";
         var data = new PointerEventData();
-        var calls = click
-            ? target.GetComponents<IPointerDownHandler>().Select(h => (Action)(() => h.OnPointerDown(data)))
-                .Concat(target.GetComponents<IPointerClickHandler>().Select(h => (Action)(() => h.OnPointerClick(data))))
-            : target.GetComponents<IPointerEnterHandler>().Select(h => (Action)(() => h.OnPointerEnter(data)));
-        foreach (var call in calls.ToList())
+        if (!click)
         {
-            try
-            {
-                call();
-            }
-            catch (Exception e)
-            {
-                Debug.LogError(e.ToString());
-            }
+            foreach (var h in target.GetComponents<IPointerEnterHandler>()) h.OnPointerEnter(data);
+            return "";
         }
+        foreach (var h in target.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
+        foreach (var h in target.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
         return "";
     }
 
@@ -356,7 +357,7 @@ public class Player
             Button button = g.GetComponent<Button>();
             float alpha = (graphic != null ? graphic.color.a : 1) * (button != null ? button.colors.normalColor.a : 1);
             if (alpha < 1) sb.Append(" alpha " + alpha.ToString("0.##", CultureInfo.InvariantCulture));
-            if (g.GetComponent<Set>() != null || g.GetComponent<ProgressBarManager>() != null || g.name == "TimeBar")
+            if (g.GetComponent<Set>() != null || g.name == "TimeBar")
                 sb.Append(" x " + ((RectTransform)g.transform).anchoredPosition.x.ToString("0", CultureInfo.InvariantCulture));
             Outline outline = g.GetComponent<Outline>();
             if (outline != null && outline.enabled) sb.Append(" selected");
