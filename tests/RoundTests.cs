@@ -136,6 +136,23 @@ public class RoundTests
     }
 
     [Fact]
+    public void achievementsUnlockUpToTheScoreAndSendClampedNonZeroProgress()
+    {
+        int mark = Debug.lines.Count;
+        AchievementChecker.checkNonIncremental(Config.scoreAchievements, 25);
+        AchievementChecker.checkIncremental(Config.combosAchievements, 37);
+        AchievementChecker.checkIncremental(Config.gamesPlayedAchievements, 0);
+        string log = string.Join("\n", Debug.lines.Skip(mark));
+
+        Assert.Contains("unlock achievement achievement_score_10", log);
+        Assert.Contains("unlock achievement achievement_score_25", log);
+        Assert.DoesNotContain("achievement_score_50", log);
+        Assert.Contains("achievement achievement_combos_10 at 100%", log);
+        Assert.Contains("achievement achievement_combos_50 at 74%", log);
+        Assert.DoesNotContain("Game services: achievement achievement_games", log);
+    }
+
+    [Fact]
     public void pauseStopsSetsAndBarResumeGoesOnAndHomeShowsTheMenu()
     {
         using (var scene = new Scene())
