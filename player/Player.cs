@@ -17,7 +17,6 @@ public class Player
     public const float step = 1f / 30;
     public GameManager game;
     readonly GameObject root = new GameObject("Scene");
-    Transform canvas;
 
     /// <summary>
     /// Builds the scene under an inactive root, then activates it (Awake) and runs the first frame
@@ -117,7 +116,7 @@ public class Player
         sprites.emptyItemSprite = new Sprite("emptyItem");
         sprites.emptyBoxSprite = new Sprite("emptyBox");
 
-        canvas = make("Canvas", root.transform).transform;
+        Transform canvas = make("Canvas", root.transform).transform;
 
         // Menu
         GameObject menu = panels.menuPanel = overlay("MenuPanel", canvas);
