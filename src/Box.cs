@@ -51,6 +51,7 @@ public class Box : MonoBehaviour {
             mb.setValue(randomIndex, randomSprite);
             mb.setInitialValue(randomIndex);
         }
+        refillValuesArray();
     }
 
     public void setEmptyForTutorial()

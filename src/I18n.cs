@@ -153,6 +153,7 @@ public class I18n {
 				locale = "English";
 			break;
 		}
+		if (langChanged != null) langChanged(locale);
 	
 	}
 		

@@ -34,13 +34,14 @@ public class Transitioner : MonoBehaviour {
     }
 
     /// <summary>
-    /// With no color, the panel fades in from transparent in its current color. With a color, the
+    /// With no color, the panel fades in from transparent in its current color. Either way, the
     /// current color is kept and restored when the transition ends.
     /// </summary>
     public void transitionStart(TransitionDelegator callback, Color? newColor = null)
     {
         if (newColor == null)
         {
+            startingColor = transitionPanelImage.color;
             Color c = transitionPanelImage.color;
             c.a = 0;
             transitionPanelImage.color = c;

@@ -44,7 +44,12 @@ public class MenuTests
     {
         using (var scene = new Scene())
         {
+            string changedTo = null;
+            I18n.StringParamDelegator onChange = lang => changedTo = lang;
+            I18n.langChanged += onChange;
             string output = scene.run("click SettingsButton", "click PortugueseButton", "show");
+            I18n.langChanged -= onChange;
+            Assert.Equal("Portuguese", changedTo);
             Assert.Contains("textRemoveAds \"Remover os anúncios\"", output);
             Assert.Contains("PortugueseButton [not clickable]", output);
             Assert.Contains("EnglishButton [clickable]", output);

@@ -48,6 +48,12 @@ public class TutorialTests
             Assert.Contains("TutorialPanel/TutorialOkButton [clickable]", tutorial);
             Assert.DoesNotContain("SettingsPanel", tutorial);
             Assert.False(scene.game.setManager.moveSetsEnabled);
+
+            Box box = scene.game.boxManager.boxes[2];
+            string drawn = box.miniboxes[0].getValue();
+            scene.game.setManager.sets[0].item1.setValue(drawn);
+            scene.run("click Set0/Item1", "click Box2", "wait 1");
+            Assert.Equal(Config.spriteProvider_EMPTY_ITEM, box.miniboxes[0].getValue());
         }
     }
 }
