@@ -39,16 +39,15 @@ public class Transitioner : MonoBehaviour {
     /// </summary>
     public void transitionStart(TransitionDelegator callback, Color? newColor = null)
     {
+        startingColor = transitionPanelImage.color;
         if (newColor == null)
         {
-            startingColor = transitionPanelImage.color;
             Color c = transitionPanelImage.color;
             c.a = 0;
             transitionPanelImage.color = c;
         }
         else
         {
-            startingColor = transitionPanelImage.color;
             transitionPanelImage.color = (Color) newColor;
         }
         
