@@ -25,7 +25,7 @@ public static class AchievementChecker  {
             if(achievement.type==1){
                  // For example, value 37 and target 50 give 0.74, which becomes 74 percent; the
                  // result is clamped to 0–100.
-                 ObscuredFloat incr = (ObscuredFloat)Mathf.Clamp((float)(ObscuredFloat)(float)(Math.Round(value / achievement.target, 2) * 100), 0, 100);
+                 ObscuredFloat incr = Mathf.Clamp((float)(Math.Round(value / achievement.target, 2) * 100), 0, 100);
                 Debug.Log("Incrementing the perc of achievement " + achievement.id+ " with perc " + incr);
                 achievement.incrementProgress(incr);
             }

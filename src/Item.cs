@@ -59,7 +59,7 @@ public class Item : MonoBehaviour {
 	/// The clone shares the parent and on-screen position of this item.
 	/// </summary>
 	public GameObject getItemClone() {
-		GameObject clone = Instantiate(gameObject) as GameObject;
+		GameObject clone = Instantiate(gameObject);
 		clone.transform.parent = gameObject.transform.parent;
 		clone.transform.position = gameObject.transform.position;
 		return clone;

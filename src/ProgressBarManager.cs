@@ -44,7 +44,7 @@ public class ProgressBarManager : MonoBehaviour {
 	/// example, width 400 and x 0.5 give -200.
 	/// </summary>
 	private void updateBarPosition(float x) {
-	    float newX = -(x * (float)progressBarInitialWidth);
+	    float newX = -(x * progressBarInitialWidth);
 		progressBarRT.anchoredPosition = new Vector2 (newX, progressBarRT.anchoredPosition.y);
 	}
 
