@@ -9,9 +9,9 @@ public class Achievement {
     public String id;
     public bool incremental;
 	/// <summary>
-	/// Type and target default to 0.
+	/// Type defaults to NONINCREMENTAL and target to 0.
 	/// </summary>
-	public Achievement(string _id, int _type=0, float _target=0)
+	public Achievement(string _id, int _type=AchievementTypes.NONINCREMENTAL, float _target=0)
     {
 		id = _id;
 		type = _type;

@@ -21,8 +21,8 @@ public static class AchievementChecker  {
     }
     public static void checkIncremental(List<Achievement> achievements, ObscuredFloat value){
         foreach (Achievement achievement in achievements){  
-            // Only type 1 achievements take percentage progress.
-            if(achievement.type==1){
+            // Only incremental achievements take percentage progress.
+            if(achievement.type==AchievementTypes.INCREMENTAL){
                  // For example, value 37 and target 50 give 0.74, which becomes 74 percent; the
                  // result is clamped to 0–100.
                  ObscuredFloat incr = Mathf.Clamp((float)(Math.Round(value / achievement.target, 2) * 100), 0, 100);
