@@ -59,10 +59,9 @@ public class Box : MonoBehaviour {
         int currentIndex = 0;
         foreach (MiniBox mb in miniboxes)
         {
-            string emptyIndex = emptyBoxValue;
-            Sprite emptySprite = boxManager.spriteProvider.getSpriteByIndex(emptyIndex);
-            mb.setValue(emptyIndex, emptySprite);
-            values[currentIndex] = emptyIndex;
+            Sprite emptySprite = boxManager.spriteProvider.getSpriteByIndex(emptyBoxValue);
+            mb.setValue(emptyBoxValue, emptySprite);
+            values[currentIndex] = emptyBoxValue;
             currentIndex++;
         }
     }
@@ -131,17 +130,15 @@ public class Box : MonoBehaviour {
     /// </summary>
     private bool existsInBox(string value, string[] valuesClone)
     {       
-        bool exists = false;
         for(int i = 0; i < valuesClone.Length; i++)
         {
             if (value == valuesClone[i])
             {
                 valuesClone[i] = emptyBoxValue;
-                exists = true;
-                return exists;
+                return true;
             }
         }
-        return exists;
+        return false;
     }
 
     private bool allItemsExsitInTheBox(List<Item> selectedItems)

@@ -57,8 +57,7 @@ public class ProgressBarManager : MonoBehaviour {
 	}
 
 	private void moveIt() {
-		float totalCalc = (total + (speed *  Time.deltaTime));
-		total = Mathf.Clamp(totalCalc, 0, 100);
+		total = Mathf.Clamp(total + speed * Time.deltaTime, 0, 100);
 		updateBarPosition(total / 100);
 		// Clamp makes total exactly 100, so the equality test is reliable. Stopping first keeps
 		// later frames from raising timeUpEvent again. The event throws if it has no subscriber.
@@ -73,12 +72,10 @@ public class ProgressBarManager : MonoBehaviour {
 	/// because sqrt(1-0.25)=0.866.
 	/// </summary>
 	private float easeOutCirc (float t, float b , float c, int d) {
-		float r = 0;
 		if (t > d) t = d;
 		t /= d;
 		t--;
-		r = c * Mathf.Sqrt(1 - t * t) + b;
-		return r;
+		return c * Mathf.Sqrt(1 - t * t) + b;
 	}
 
 	/// <summary>

@@ -80,8 +80,7 @@ public class Set : MonoBehaviour {
 
 	//Our Finalx is a minus
 	public bool moveLeft(float plus, float finalX) {
-		float horizontalPosition = recTransform.anchoredPosition.x;
-		horizontalPosition = horizontalPosition + plus;
+		float horizontalPosition = recTransform.anchoredPosition.x + plus;
 
 		float distanceToGo = finalX - horizontalPosition;
 		bool objEnd = false;

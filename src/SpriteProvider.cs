@@ -146,8 +146,7 @@ public class SpriteProvider : MonoBehaviour
         //all the groups are used, return any one
         if (this.allGroupsUsed()) return getRandomIndexWithMinTop(this.groups.Count, this.groupStackBaseTopIndex, currentLevel, levelIncrease);
 
-        int firstNonUsedIndex = this.getfirstNonUsedGroupIndex(usedGroupIndexes);
-        return firstNonUsedIndex;
+        return this.getfirstNonUsedGroupIndex(usedGroupIndexes);
     }
 
     public string getPureRandomIndexForTutorial(){
@@ -163,8 +162,7 @@ public class SpriteProvider : MonoBehaviour
         int groupIndex = this.getRandomGroupIndex();
         List<Sprite> group = this.groups[groupIndex];
         int itemId = this.getRandomIndexWithMinTop(group.Count, this.groupBaseTopIndex, this.itemLevel, this.levelIncrease);
-        string finalIndex = groupIndex.ToString() + "-"+ itemId.ToString();
-        return finalIndex;
+        return groupIndex.ToString() + "-"+ itemId.ToString();
     }
 
     /// <summary>
@@ -196,7 +194,6 @@ public class SpriteProvider : MonoBehaviour
 
     int getItemIndexFromFinalIndex(string key)
     {
-      string itemIndex = key.Substring(key.IndexOf('-')+1);
-      return int.Parse(itemIndex);
+      return int.Parse(key.Substring(key.IndexOf('-')+1));
     }
 }

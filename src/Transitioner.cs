@@ -27,8 +27,7 @@ public class Transitioner : MonoBehaviour {
     /// </summary>
     private void transitionMiddlePoint(object callback)
     {
-        TransitionDelegator _callback = (TransitionDelegator) callback;
-        _callback();
+        ((TransitionDelegator) callback)();
 
         LeanTween.alpha(transitionPanelRectT, 0f, transitionTime).setOnComplete(transitionEnded);
     }
