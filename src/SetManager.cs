@@ -123,12 +123,11 @@ public class SetManager : MonoBehaviour
     public float getInitialX(){
         float x = 100000000;
         for(var i = 0; i < sets.Length; i++){
-            var set = sets[i];
-            var A = set.getX();
+            var setX = sets[i].getX();
             if (x == 100000000){
-                x = A;
-            }else if (x < A){
-                x = A;
+                x = setX;
+            }else if (x < setX){
+                x = setX;
             }
         }
         return x + setWidth;
