@@ -488,8 +488,6 @@ public class I18n {
 		Generic_Yes						= "Tak";
 	}
 
-	private static Dictionary<string, int> ald;
-
 	/// <summary>
 	/// Priority is the saved setting (unless it is "None" or unknown), then the device language if
 	/// supported, then English. For example, setting "None" with a German device gives "English",
