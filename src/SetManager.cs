@@ -74,22 +74,22 @@ public class SetManager : MonoBehaviour
         // Scaling by deltaTime makes increase a speed in units per second. The minus sign moves
         // sets left.
         float increasedValue = -(Time.deltaTime * (increase));
-        Set lastMoved = null;
-        bool wasMoved = false;
+        Set lastAtEnd = null;
+        bool atEnd = false;
         foreach (var set in sets)
         {
             //set the new value
-            wasMoved = set.moveLeft(increasedValue, finalX);
+            atEnd = set.moveLeft(increasedValue, finalX);
             // If several sets report true in one frame, only the last of them in array order is
             // reset.
-            if (wasMoved) lastMoved = set;
+            if (atEnd) lastAtEnd = set;
         }
         // Once the set has gone past the final value reset it to the initial new value
-        if (lastMoved)
+        if (lastAtEnd)
         {
             // getInitialX runs after every set has moved this frame, so the set is placed one
             // width after the current rightmost set.
-            lastMoved.reset(getInitialX());
+            lastAtEnd.reset(getInitialX());
             printStack();
         }
     }
