@@ -23,14 +23,14 @@ public class MiniBox : MonoBehaviour {
 
 		// position is scaled to a start delay so boxes pop in one after another. For example, 6
 		// gives 0.2 s.
-		float pos = position / 30f;
+		float delay = position / 30f;
 
 		image.sprite = sprite;
 		value = val;
 
 		// Starts at zero scale and grows to full size over 0.2 s after the delay.
 		image.transform.localScale = new Vector3(0,0,0);
-		LeanTween.scale(this.gameObject, new Vector3(1,1,1), 0.2f).setDelay(pos).setOnComplete(
+		LeanTween.scale(this.gameObject, new Vector3(1,1,1), 0.2f).setDelay(delay).setOnComplete(
 			() => {
 				LeanTween.scale(this.gameObject, new Vector3(1,1,1), 0.2f);
 			}
