@@ -244,8 +244,7 @@ public class GameManager : MonoBehaviour
 
     void onTimeUp()
     {
-        setManager.stop();
-        audioManager.pauseMelody();
+        stopRound();
         audioManager.playGameOver();
         gamePersistence.gamesPlayed++;
         scoreManager.updateGameOverValues();
