@@ -45,10 +45,7 @@ public class GameManager : MonoBehaviour
         settingsManager.setPersistence(PersistenceManager.getSettingsPersistence());
         scoreManager.setPersistence(PersistenceManager.getScorePersistence());
 
-        string locale = I18n.getInitialLocale(settingsManager.getLocale());
-        I18n.setLocale(locale);
-        settingsManager.setLocale(locale);
-        textsManager.updateTexts();
+        applyLocale(I18n.getInitialLocale(settingsManager.getLocale()));
         textsManager.updateVersion(Application.version);
         audioManager.toggleAllSound(settingsManager.getSoundAll());
 
@@ -140,11 +137,16 @@ public class GameManager : MonoBehaviour
 
     public void languageButtonAction(string locale)
     {
+        applyLocale(locale);
+        rateUsManager.reset();
+        PersistenceManager.saveData();
+    }
+
+    void applyLocale(string locale)
+    {
         I18n.setLocale(locale);
         settingsManager.setLocale(locale);
         textsManager.updateTexts();
-        rateUsManager.reset();
-        PersistenceManager.saveData();
     }
 
     public void resetButtonAction()
